@@ -55,7 +55,7 @@ namespace PRIDALIA.Util.Point
         /// <returns></returns>
         public override bool Equals(Object obj)
         {
-            if (obj == null || obj.GetType() != typeof(Point2D_T<T>))
+            if (!(obj is Point2D_T<T>))
             {
                 return false;
             }
