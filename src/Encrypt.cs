@@ -12,7 +12,7 @@ namespace PRIDALIA.Util
         {
             DESCryptoServiceProvider dsp = new DESCryptoServiceProvider();
             dsp.IV = dsp.Key = Encoding.ASCII.GetBytes(key);
-            Byte[] buf = Encoding.ASCII.GetBytes(str);
+            Byte[] buf = Encoding.UTF8.GetBytes(str);
             MemoryStream ms = new MemoryStream();
             using (CryptoStream cs = new CryptoStream(ms, dsp.CreateEncryptor(), CryptoStreamMode.Write))
             {
@@ -35,7 +35,7 @@ namespace PRIDALIA.Util
                 cs.FlushFinalBlock();
                 buf = ms.ToArray();
             }
-            return Encoding.ASCII.GetString(buf);
+            return Encoding.UTF8.GetString(buf);
         }
 
         private static string ToHexString(Byte[] data)

@@ -81,7 +81,11 @@ namespace PRIDALIA.Util
             }
             else
             {
-                return new TextFieldParser(Stream, encoding);
+                if (Stream.CanSeek)
+                {
+                    Stream.Position = 0;
+                }
+                return new TextFieldParser(Stream, encoding, true, true);
             }
         }
 

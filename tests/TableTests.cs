@@ -58,6 +58,10 @@ namespace PRIDALIA.Util.Tests
             reader.GetFirtRowsByRowAndContent((x, y) => x > 1 && y.Contains("2"), (x, y) => found = x);
             Assert.Equal(3L, found);
 
+            IRowDataReader fromStream = new TextDataReader(new MemoryStream(Encoding.Default.GetBytes("h1,h2\nx,1\n")), Encoding.Default, new[] { "," });
+            Assert.Equal(new[] { "h1", "h2" }, fromStream.GetFirstHeader());
+            Assert.Equal(new[] { "x", "1" }, fromStream.GetCustomHeader(2L));
+
             Assert.Throws<FileNotFoundException>(() => new TextDataReader("missing.csv", Encoding.Default, new[] { "," }));
         }
 

@@ -16,6 +16,7 @@ namespace PRIDALIA.Util.Tests
         {
             Assert.Equal("6F9739D18F48766A", Encrypt.Encode("hello", "keykeyke"));
             Assert.Equal("hello", Encrypt.Decode("6F9739D18F48766A", "keykeyke"));
+            Assert.Equal("中文", Encrypt.Decode(Encrypt.Encode("中文", "keykeyke"), "keykeyke"));
         }
 
         [Fact]
