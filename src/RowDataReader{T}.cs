@@ -69,7 +69,7 @@ namespace PRIDALIA.Util
 
         List<T> ReadAllItems()
         {
-            List<T> rest = new List<T>();
+            List<T> result = new List<T>();
 
             reader.GetAllRows(null, (rowNum, content) =>
             {
@@ -100,7 +100,7 @@ namespace PRIDALIA.Util
                 {
                     try
                     {
-                        rest.Add(Parse(headerIndex.Select(x => content.ElementAtOrDefault(x))));
+                        result.Add(Parse(headerIndex.Select(x => content.ElementAtOrDefault(x))));
                     }
                     catch (Exception ex)
                     {
@@ -109,7 +109,7 @@ namespace PRIDALIA.Util
                 }
             });
 
-            return rest;
+            return result;
         }
 
         public abstract T Parse(IEnumerable<string> content);
