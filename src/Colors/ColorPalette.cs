@@ -63,7 +63,7 @@ namespace PRIDALIA.Util.Colors
             {
                 for (int i = 0; i < paletteSize; i++)
                 {
-                    var index = (double)i / (double)(paletteSize - 1);
+                    var index = (double)i / (paletteSize - 1);
 
                     var interpIndex = index * (colors.Length - 1);
                     var interpIndexFloor = (int)interpIndex;
